@@ -1,5 +1,5 @@
 /*
- * The health of a skeleton minion or the player. substractHealth lowers it by the damage and destroys
+ * The health of a skeleton minion, the player or a morso. substractHealth lowers it by the damage and destroys
  * the object once it reaches 0 or less.
  */
 using UnityEngine;

@@ -1,14 +1,5 @@
 /*
- * An enemy's (morso's) health. substractHealth lowers it by the damage and destroys the morso once it
- * reaches 0 or less.
+ * An enemy (morso). Its health and substractHealth are a healthScript's.
  */
-using UnityEngine;
-
-public class morsoBehaviour : MonoBehaviour {
-	public float health=10;
-	
-	public void substractHealth(float damage, Transform attacker){
-		health-=damage;
-		if(health<=0)Destroy(gameObject);
-	}
+public class morsoBehaviour : healthScript {
 }
