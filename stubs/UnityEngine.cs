@@ -190,7 +190,8 @@ namespace UnityEngine {
 			foreach (var r in all<Rigidbody>()) r.transform.position += r.velocity * Time.deltaTime;
 			var was = touching;
 			touching = new();
-			foreach (var a in all<Collider>()) foreach (var b in all<Collider>())
+			var colliders = all<Collider>();
+			foreach (var a in colliders) foreach (var b in colliders)
 				if (a != b && (a.transform.position - b.transform.position).magnitude < a.radius + b.radius && touching.Add((a, b)) && !was.Contains((a, b)))
 					foreach (var m in a.gameObject.parts.OfType<MonoBehaviour>().ToList()) if (b) m.call("OnTriggerEnter", b);
 			each("Update");
