@@ -94,7 +94,7 @@ public class playerControls : MonoBehaviour {
 				if(_summonParticles)Instantiate(_summonParticles, skelPos, Quaternion.identity);
 				
 				//summon skeleton
-				Transform f=Instantiate(skeleton,skelPos,Quaternion.identity) as Transform;
+				Transform f=Instantiate(skeleton,skelPos,Quaternion.identity);
 				f.parent=_skeletonContainer;
 			}
 		}

@@ -28,7 +28,7 @@ public class shooting : MonoBehaviour {
 	
 	void Shoot(){
 		shotsFired++;
-		Transform newProjectile=Instantiate(projectile,_transform.position,Quaternion.identity) as Transform;
+		Transform newProjectile=Instantiate(projectile,_transform.position,Quaternion.identity);
 		Vector3 newRotate=_transform.rotation.eulerAngles;
 		// Each shot turns further. With startingDir 0 and dirChange 20, three shots leave at the
 		// yaw minus 20, 40 and 60 degrees.
