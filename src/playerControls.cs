@@ -113,16 +113,13 @@ public class playerControls : MonoBehaviour {
 			for(int i=_skeletonContainer.childCount-1; i>-1;i--){
 				Transform target =_skeletonContainer.GetChild(i);
 				
-				Vector3 dist=target.position-transform.position;
-				float distM=dist.magnitude;
-				
 				//explosion
 				if(explosion)Instantiate(explosion,target.position,Quaternion.identity);
 				
 					//checking all enemies if close enough to hit
 					for(int g=_morsoContainer.childCount-1; g>-1; g--){
 						Transform target2 =_morsoContainer.GetChild(g);
-						float differenceMag=(target2.position-target.transform.position).magnitude;
+						float differenceMag=(target2.position-target.position).magnitude;
 						if(differenceMag<explosionRange){
 							target2.GetComponent<morsoBehaviour>().substractHealth(damage,null);
 						}
@@ -144,9 +141,7 @@ public class playerControls : MonoBehaviour {
 	//physics
 	void FixedUpdate () {
 		
-		Vector3 move;
-		Vector3 newMove=new Vector3(horMov,0,verMov);
-		move=newMove.normalized*Time.deltaTime*speed;
+		Vector3 move=new Vector3(horMov,0,verMov).normalized*Time.deltaTime*speed;
 		if(move!=Vector3.zero){
 			_rigidBody.AddForce(move);
 			
