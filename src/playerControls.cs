@@ -94,8 +94,8 @@ public class playerControls : MonoBehaviour {
 				if(_summonParticles)Instantiate(_summonParticles, skelPos, Quaternion.identity);
 				
 				//summon skeleton
-				Transform f=Instantiate(skeleton,skelPos,Quaternion.identity);
-				f.parent=_skeletonContainer;
+				Transform newSkeleton=Instantiate(skeleton,skelPos,Quaternion.identity);
+				newSkeleton.parent=_skeletonContainer;
 			}
 		}
 		
@@ -118,10 +118,10 @@ public class playerControls : MonoBehaviour {
 				
 					//checking all enemies if close enough to hit
 					for(int g=_morsoContainer.childCount-1; g>-1; g--){
-						Transform target2 =_morsoContainer.GetChild(g);
-						float differenceMag=(target2.position-target.position).magnitude;
+						Transform enemy =_morsoContainer.GetChild(g);
+						float differenceMag=(enemy.position-target.position).magnitude;
 						if(differenceMag<explosionRange){
-							target2.GetComponent<morsoBehaviour>().substractHealth(damage,null);
+							enemy.GetComponent<morsoBehaviour>().substractHealth(damage,null);
 						}
 					}
 				
